@@ -1,0 +1,48 @@
+using UnityEngine;
+
+class Road : Item {
+	public Road() {
+		
+	}
+	
+	private event System.Action<Road> GoDead;
+
+	public void Init(float posX) {
+		transform.position = new Vector3(posX, transform.position.y, transform.position.z);
+		GoDead += ListenDead;
+	}
+
+	private void Reset() {
+		transform.position = Vector3.zero;
+	}
+
+	private void ListenDead(Item obj) {
+		Singleton<Game>.Instance.ObjectPool.Unspawn(gameObject);
+	}
+
+	/// <summary>
+	/// On reaching DeadEnd, the piece returns to the pool and asks for a new road piece. This keeps
+	/// the road endless.
+	/// </summary>
+	private void OnCollisionEnter(Collision other) {
+		if (other.gameObject.name == "DeadEnd") {
+			GoDead(this);
+
+			int rand = 1;
+			SpawnItemArgs data = new SpawnItemArgs{
+				RoadID = rand
+			};
+			Singleton<Utilities>.Instance.AddGameObject("E_SpawnAddRoad", data);
+		}
+	}
+
+	public override void OnSpawn() {
+
+		base.OnSpawn();
+	}
+
+	public override void OnUnspawn() {
+
+		base.OnUnspawn();
+	}
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+public abstract class Singleton<T> : MonoBehaviour where T : MonoBehaviour {
+
+	private static T m_instance;
+
+	public static T Instance {
+		get {
+			return m_instance;
+		}
+	}
+
+	/// <summary>
+	/// Instance is null until Awake runs, and the last Awake wins. Overrides must call base.Awake.
+	/// </summary>
+	protected virtual void Awake() {
+		m_instance = this as T;
+	}
+}

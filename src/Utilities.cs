@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public class Utilities : ApplicationBase<Utilities> {
+    public Utilities()
+    {
+
+    }
+	void Start () {
+		// Kept across scene loads so its singleton stays valid.
+		DontDestroyOnLoad(gameObject);
+	}
+
+	#region add score
+    public void UpdateScore(int num)
+    {
+        ScoreArgs data = new ScoreArgs
+        {
+            ScoreChange = num
+        };
+
+        SendEvent("E_UpdateScore", data);
+    }
+
+	/// <summary>
+	/// Sets only CoinChanged. ScoreChange keeps its default.
+	/// </summary>
+	public void UptateCoin(int num) {
+		ScoreArgs data = new ScoreArgs{
+			CoinChanged = num
+		};
+		SendEvent("E_UpdateCoin", data);
+	}
+
+	public void OnGameOver() {
+		SendEvent("E_GameOver");
+	}
+	#endregion
+
+	public void AddGameObject(string eventName, object data) {
+		SendEvent(eventName, data);
+	}
+
+	/// <summary>
+	/// E_Bonus goes out before the 200-point score update.
+	/// </summary>
+	public void Bonus() {
+		SendEvent("E_Bonus");
+		UpdateScore(200);
+	}
+}
