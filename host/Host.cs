@@ -191,12 +191,13 @@ public static class Host {
 		UIStart start = Panel<UIStart>("Start", u);
 		start.imgLogo = Ui<Image>("Logo", start.transform);
 		start.imgBtnStart = Button("Start", start.transform);
+		Button("Shop", start.transform);
 
-		UIRun run = Panel<UIRun>("Run", u);
+		UIRun run = Panel<UIRun>("Run", u, false);
 		run.texScore = Label("Score", run.transform, "0");
 		run.texScoreShadow = Label("ScoreShadow", run.transform, "0");
 		run.transCoin = Make("Coin", run.transform).transform;
-		run.imgBtnCoin = Button("Shop", run.transCoin, "BtnCoin");
+		run.imgBtnCoin = Ui<Image>("CoinIcon", run.transCoin);
 		run.texCoin = Label("CoinText", run.transCoin, "0");
 		run.imgBtnPause = Button("Pause", run.transform);
 		Button("End", run.transform);
@@ -248,14 +249,14 @@ public static class Host {
 		role.transCoin = Make("Coin", role.transform).transform;
 		role.texCoin = Label("CoinText", role.transCoin, "0");
 		role.btnBuy = Button("Unlock", role.transform, "Buy").gameObject;
-		role.btnPlay = Ui<Image>("Play", role.transform).gameObject;
+		role.btnPlay = Label("Play", role.transform, "Play").gameObject;
 		Button("RoleBack", role.transform);
 
 		UIUnlock unlock = Panel<UIUnlock>("Unlock", u, false);
 		unlock.m_colMask = mask;
 		unlock.m_mask = Ui<Image>("Mask", unlock.transform);
 		unlock.transBtnNewRole = Button("UnlockGet", unlock.transform, "NewRole").transform;
-		unlock.transBtnPlay = Ui<Image>("Play", unlock.transform).transform;
+		unlock.transBtnPlay = Label("Play", unlock.transform, "Play").transform;
 		ui.SetActive(true);
 
 		GameObject spawner = Make("Spawner", null);
