@@ -44,7 +44,9 @@ public static class MVC
 	public static T GetView<T> () where T : View
 	{
 		foreach (View view in Views.Values) {
-			
+			if (view is T) {
+				return (T)view;
+			}
 		}
 
 		return null;

@@ -10,10 +10,11 @@ public static class Saver
 	static Dictionary<string, int> dicProgress;
 
 	public static int GetProgress() {
-		return 0;
+		return PlayerPrefs.GetInt(Consts.S_GameProgress, 0);
 	}
 
 	public static void SetProgress(int index) {
+		PlayerPrefs.SetInt(Consts.S_GameProgress, index);
 	}
 
 	public static int GetHiScore() {

@@ -55,7 +55,18 @@ public class StaticData : Singleton<StaticData> {
 		}
 	}
 
+	/// <summary>
+	/// Reads keys 1 to Count, as InitPlayerInfo does, but with no lock row.
+	/// </summary>
 	private void InitBuildingInfo() {
+		int buildingList = DataTools.dataBuildingInfo.Count;
+		for (int i = 1; i <= buildingList; i++) {
+			m_buildingInfo.Add (i, new BuildingInfo {
+				id = i,
+				name = DataTools.GetBuildingName(i),
+				width = DataTools.GetBuildingWidth(i)
+			});
+		}
 	}
 
 	public Dictionary<int, BuildingInfo> BuildingInfo {
