@@ -167,7 +167,6 @@ public class MonoBehaviour : Component {
 	}
 	public void StopAllCoroutines() { routines.Clear(); }
 
-	public void Invoke(string methodName, float time) { invokes.Add(new Invocation { method = methodName, next = Time.time + time, rate = -1 }); }
 	public void InvokeRepeating(string methodName, float time, float repeatRate) {
 		invokes.Add(new Invocation { method = methodName, next = Time.time + time, rate = repeatRate });
 	}
@@ -289,7 +288,7 @@ public static class Engine {
 		foreach (MonoBehaviour m in Behaviours()) {
 			foreach (Invocation i in m.invokes.ToArray()) {
 				if (Time.time < i.next || !m.gameObject.activeInHierarchy || !m.invokes.Contains(i)) continue;
-				if (i.rate < 0) m.invokes.Remove(i); else i.next += i.rate;
+				i.next += i.rate;
 				Call(m, i.method);
 			}
 			foreach (Routine r in m.routines.ToArray())
