@@ -166,6 +166,12 @@ public class GameModel : Model
     {
         Score = 0;
         Coin = Saver.GetCoin();
+        // Starts from the roles already owned, role 1 included, so OwnRoleNum can reach the total.
+        m_ownRolesNum = 0;
+        foreach (PlayerInfo info in Game.Instance.StaticData.PlayerInfo.Values)
+        {
+            if (Saver.GetRoleOwn(info.id, info.name)) m_ownRolesNum++;
+        }
     }
     public void StartGame(int levelIndex)
     {
