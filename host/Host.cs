@@ -14,6 +14,8 @@ using UnityEngine.UI;
 
 public static class Host {
 	static Dictionary<string, GameObject> buttons = new Dictionary<string, GameObject>();
+	// Buttons the scene binds to a view's method rather than to Notification.
+	static Dictionary<string, Action> binds = new Dictionary<string, Action>();
 	static Notification notification;
 
 	public static void Main(string[] args) {
@@ -57,7 +59,8 @@ public static class Host {
 			case "click":
 				string handler = w[1].Replace("Notification.", "").Replace("OnClick", "");
 				if (!buttons.TryGetValue(handler, out GameObject button) || !button.activeInHierarchy) return "no " + handler + " button on the screen\n";
-				typeof(Notification).GetMethod("OnClick" + handler).Invoke(notification, BindingFlags.DoNotWrapExceptions, null, null, null);
+				if (binds.TryGetValue(handler, out Action bound)) bound();
+				else typeof(Notification).GetMethod("OnClick" + handler).Invoke(notification, BindingFlags.DoNotWrapExceptions, null, null, null);
 				Frames(1);
 				break;
 			case "key":
@@ -158,7 +161,7 @@ public static class Host {
 		return t;
 	}
 
-	/// <summary>A button whose click calls Notification.OnClick + handler.</summary>
+	/// <summary>A button whose click calls Notification.OnClick + handler, or what binds holds for it.</summary>
 	static Image Button(string handler, Transform parent, string name = null) {
 		Image img = Make(name ?? "Btn" + handler, parent, typeof(Image), typeof(Button)).GetComponent<Image>();
 		buttons[handler] = img.gameObject;
@@ -256,7 +259,8 @@ public static class Host {
 		unlock.m_colMask = mask;
 		unlock.m_mask = Ui<Image>("Mask", unlock.transform);
 		unlock.transBtnNewRole = Button("UnlockGet", unlock.transform, "NewRole").transform;
-		unlock.transBtnPlay = Label("Play", unlock.transform, "Play").transform;
+		unlock.transBtnPlay = Button("UnlockPlay", unlock.transform, "Play").transform;
+		binds["UnlockPlay"] = unlock.Hide;
 		ui.SetActive(true);
 
 		GameObject spawner = Make("Spawner", null);

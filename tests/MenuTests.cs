@@ -99,6 +99,8 @@ public class MenuTests {
 		Assert.Null(newRole.sprite);
 		Run("wait 0.6");
 		Assert.Equal("Police", newRole.sprite.name);
+		Run("click UnlockPlay");
+		Assert.False(unlock.gameObject.activeSelf);
 	}
 
 	[Fact]
