@@ -9,13 +9,12 @@ public class Collider : Component {
 	public bool isTrigger;
 }
 
-/// <summary>An axis-aligned box at the object's position plus center; rotation and scale are not applied.</summary>
+/// <summary>An axis-aligned box at the object's position; rotation and scale are not applied.</summary>
 public class BoxCollider : Collider {
-	public Vector3 center;
 	public Vector3 size = Vector3.one;
 
 	internal bool Overlaps(BoxCollider other) {
-		Vector3 a = transform.position + center, b = other.transform.position + other.center;
+		Vector3 a = transform.position, b = other.transform.position;
 		return System.Math.Abs(a.x - b.x) * 2 < size.x + other.size.x
 			&& System.Math.Abs(a.y - b.y) * 2 < size.y + other.size.y
 			&& System.Math.Abs(a.z - b.z) * 2 < size.z + other.size.z;

@@ -108,7 +108,7 @@ public class GameObject : Object {
 	/// <summary>Adds the components that RequireComponent names first; Awake and OnEnable run at once on an active object.</summary>
 	public Component AddComponent(Type type) {
 		foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-			if (GetComponent(r.m_Type0) == null) AddComponent(r.m_Type0);
+			if (GetComponent(r.requiredType) == null) AddComponent(r.requiredType);
 		var c = (Component)Activator.CreateInstance(type, true);
 		c.gameObject = this;
 		components.Add(c);
@@ -484,8 +484,8 @@ public struct Rect {
 
 [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
 public class RequireComponent : Attribute {
-	public Type m_Type0;
-	public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
+	public Type requiredType;
+	public RequireComponent(Type requiredComponent) { requiredType = requiredComponent; }
 }
 public class HideInInspector : Attribute { }
 public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
