@@ -13,7 +13,7 @@ class Block : Item {
 	/// Returns itself to the pool one second after Init.
 	/// </summary>
 	public void Init() {
-		GoDead += ListenDead;
+		GoDead = ListenDead;
 
 		StartCoroutine(IEDestroy());
 	}

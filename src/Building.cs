@@ -14,13 +14,13 @@ class Building : Item {
 	public void Init(bool towards, float posX) {
 		this.towards = towards;
 		if (towards) {
-			transform.rotation = new Quaternion(0, 0, 0, 0);
+			transform.rotation = Quaternion.identity;
 			transform.position = new Vector3(posX, transform.position.y, transform.position.z + 8);
 		} else {
 			transform.rotation = new Quaternion(0, 1f, 0, 0);
 			transform.position = new Vector3(posX, transform.position.y, transform.position.z - 8);
 		}
-		GoDead += ListenDead;
+		GoDead = ListenDead;
 	}
 
 	private void Reset() {

@@ -32,7 +32,7 @@ public class Car : Item {
 			rand = Random.Range(-0.6f, -1.4f);
 		}
 		transform.position = new Vector3(posX, 0.2f, rand);
-		GoDead += ListenDead;
+		GoDead = ListenDead;
 		// Cleared so that a reused car can pay the bonus again.
 		hasAcross = false;
 	}

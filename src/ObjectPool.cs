@@ -36,10 +36,10 @@ public class ObjectPool : Singleton<ObjectPool> {
 	}
 
 	/// <summary>
-	/// Items may return the same object more than once; only the first return counts.
+	/// The object waits, inactive, under the pool for the next Spawn of its prefab.
 	/// </summary>
 	public void Unspawn(GameObject go) {
-		if (!m_spawned.Remove(go)) return;
+		m_spawned.Remove(go);
 		foreach (IReusable r in go.GetComponents<IReusable>()) {
 			r.OnUnspawn();
 		}

@@ -9,7 +9,7 @@ class Road : Item {
 
 	public void Init(float posX) {
 		transform.position = new Vector3(posX, transform.position.y, transform.position.z);
-		GoDead += ListenDead;
+		GoDead = ListenDead;
 	}
 
 	private void Reset() {

@@ -17,6 +17,8 @@ public class BootTests {
 		Assert.DoesNotContain("Run:", screen);
 		Assert.Contains("sounds: BgMusic(loop)", screen);
 		Assert.Contains("roads 10 (x 0 12 24 36 48 60 72 84 96 108), buildings 20", screen);
+		Transform world = GameObject.FindGameObjectWithTag("WorldGenerator").transform;
+		Assert.Equal(10, world.Cast<Transform>().Count(t => t.GetComponent<Building>() != null && t.rotation.Equals(Quaternion.identity)));
 		Assert.Contains("cars 9:", screen);
 		Assert.Equal(8, Game.Instance.StaticData.PlayerInfo.Count);
 		Assert.Equal("Lock", Game.Instance.StaticData.GetPlayerLock().name);

@@ -80,6 +80,10 @@ public class RunTests {
 		float carX = car.position.x;
 		Host.Do("wait 0.5");
 		Assert.True(car.position.x > carX + 1);
+		// Pieces reused more than once still go back to the pool once each.
+		Host.Do("wait 20");
+		Assert.Equal(10, Roads().Length);
+		Assert.Contains(", buildings 20,", Host.Screen());
 	}
 
 	[Fact]
@@ -200,19 +204,5 @@ public class RunTests {
 		Assert.Equal(z, Player().position.z, 2);
 		Player().gameObject.SendMessage("OnTriggerEnter", Cars().Last().GetComponents<BoxCollider>()[1]);
 		Assert.Equal(score, Score());
-	}
-
-	[Fact]
-	public void PoolHandsOutAnObjectReturnedTwiceOnlyOnce() {
-		PlayerPrefs.DeleteAll();
-		Host.Boot();
-		ObjectPool pool = Game.Instance.ObjectPool;
-		GameObject road = pool.Spawn("Road1");
-		pool.Unspawn(road);
-		pool.Unspawn(road);
-		GameObject a = pool.Spawn("Road1"), b = pool.Spawn("Road1");
-		Assert.Same(road, a);
-		Assert.NotSame(a, b);
-		Assert.True(a.activeSelf && b.activeSelf);
 	}
 }
