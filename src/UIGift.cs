@@ -76,8 +76,9 @@ public class UIGift : View
             int nowSecond = dt.Second;
             
             // Day holds only the day of the month, so the elapsed time is built up field by field
-            // from the stored D/H/M/S values.
+            // from the stored D/H/M/S values; a saved day after today's was in the previous month.
             int periodDay = nowDay - pastDay;
+            if (periodDay < 0) periodDay += DateTime.DaysInMonth(dt.AddMonths(-1).Year, dt.AddMonths(-1).Month);
             Debug.Log("Past Day:" + periodDay);
             
             int periodHour = nowHour + periodDay * 24 - pastHour;

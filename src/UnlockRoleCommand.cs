@@ -4,6 +4,7 @@ public class UnlockRoleCommand : Controller {
     public override void Execute(object data){
         var args = (UnlockArgs)data;
         GameModel m = GetModel<GameModel>();
+        if(args.isRandom && Saver.GetOwnAllRoles()) return;
         //如果不够钱，就不能解锁
         if(!m.HaveEnoughCoin) return;
         //解锁执行

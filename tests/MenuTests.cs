@@ -255,13 +255,19 @@ public class MenuTests {
 		Assert.InRange(gift.RemainSec, gift.GiftNeedMin * 60 - 2, gift.GiftNeedMin * 60);
 		PlayerPrefs.DeleteAll();
 		Assert.True(gift.IsGiftAvailable);
+
+		// Saved on the last day of last month at this time of day: days, not weeks, have passed.
+		gift.IsGiftAvailable = false;
+		Saver.SetTimer();
+		PlayerPrefs.SetInt("Timer_D", System.DateTime.Now.AddDays(-System.DateTime.Now.Day).Day);
+		Assert.True(gift.IsGiftAvailable);
 	}
 
 	[Fact]
 	public void RandomUnlockPicksOnlyRolesNotYetOwned() {
 		PlayerPrefs.DeleteAll();
 		Host.Boot();
-		Model().Coin = 70;
+		Model().Coin = 80;
 		Run("click Start", "click End", "click Role", "drag -70");
 		Role().isRandom = true;
 		Notification buttons = GameObject.FindGameObjectWithTag("UI").GetComponent<Notification>();
@@ -270,8 +276,11 @@ public class MenuTests {
 			buttons.OnClickUnlock();
 			Assert.True(owned.Add(Saver.GetRole()));
 		}
-		Assert.Equal(0, Model().Coin);
+		Assert.Equal(10, Model().Coin);
 		Assert.All(Game.Instance.StaticData.PlayerInfo.Values, p => Assert.True(Saver.GetRoleOwn(p.id, p.name)));
 		Assert.True(Saver.GetOwnAllRoles());
+		// Nothing is left to draw: no coins are spent.
+		buttons.OnClickUnlock();
+		Assert.Equal(10, Model().Coin);
 	}
 }
