@@ -32,8 +32,8 @@ public class Game : ApplicationBase<Game>{
         StaticData = Singleton<StaticData>.Instance;
         Atlas = Singleton<Atlas>.Instance;
         //绑定开始事件
-        RegisterController("E_StartUp", typeof(StartUpCommand));
-        SendEvent("E_StartUp", null);
+        RegisterController(Consts.E_StartUp, typeof(StartUpCommand));
+        SendEvent(Consts.E_StartUp, null);
     }
 
     public void ChangeState(GameState st){
@@ -74,7 +74,7 @@ public class Game : ApplicationBase<Game>{
         // Always 1, whichever scene loaded, so EnterSceneCommand's scene-1 branch runs on every
         // load.
         args.SceneIndex = 1;
-        SendEvent("E_EnterScene", args);
+        SendEvent(Consts.E_EnterScene, args);
     }
     //跳转场景
     public void LoadScene(int level){
@@ -83,7 +83,7 @@ public class Game : ApplicationBase<Game>{
         // E_ExitScene carries the index of the scene being left and goes out before the load is
         // requested.
         args.SceneIndex = SceneManager.GetActiveScene().buildIndex;
-        SendEvent("E_ExitScene", args);
+        SendEvent(Consts.E_ExitScene, args);
         SceneManager.LoadScene(level);
         // Set right after the load is requested. The load finishes later, and then E_EnterScene
         // fires.

@@ -8,7 +8,7 @@ public class GameModel : Model
     public GameModel() { }
     public override string Name
     {
-        get { return "M_GameModel"; }
+        get { return Consts.M_GameModel; }
     }
 
     private int m_score;
@@ -27,7 +27,7 @@ public class GameModel : Model
             {
                 Score = this.Score,
             };
-            SendEvent("EV_UpdateScore",args);
+            SendEvent(Consts.EV_UpdateScore,args);
         }
     }
 
@@ -68,7 +68,7 @@ public class GameModel : Model
             {
                 TotalCoins = this.Coin,
             };
-            SendEvent("EV_UpdateCoin", args);
+            SendEvent(Consts.EV_UpdateCoin, args);
         }
     }
 
@@ -127,7 +127,7 @@ public class GameModel : Model
             {
                 id = roleId,
             };
-            SendEvent("EV_Unlock", args);
+            SendEvent(Consts.EV_Unlock, args);
         }
     }
 
@@ -151,12 +151,12 @@ public class GameModel : Model
                     TotalCoins = this.Coin,
                     CoinChanged = this.CoinNeed,
                 };
-                SendEvent("EV_UpdataRole",args);
+                SendEvent(Consts.EV_UpdataRole,args);
 
                 Saver.SetCoin(Coin);
                 return true;
             }
-            SendEvent("EV_NoMoney", null);
+            SendEvent(Consts.EV_NoMoney, null);
             Debug.Log("没有足够钱解锁");
             return false;
         }
@@ -192,7 +192,7 @@ public class GameModel : Model
         args.Score = this.Score;
         args.HiScore = this.HiScore;
         args.TotalCoins = this.Coin;
-        SendEvent("E_End", args);
+        SendEvent(Consts.E_End, args);
     }
     public void ClearProgress()
     {

@@ -18,7 +18,7 @@ public class Notification : View {
 		Singleton<Sound>.Instance.PlayEffect("Button");
 		// The engine sound starts here, next to the start event.
 		Singleton<Sound>.Instance.PlayEffectAlways("CarEngine");
-		SendEvent("E_GameStart");
+		SendEvent(Consts.E_GameStart);
 	}
 
 	public void OnClickResume() {
@@ -27,19 +27,19 @@ public class Notification : View {
 		// state, because MVC dispatch is synchronous.
 		Singleton<Game>.Instance.ChangeState(GameState.Run);
 		Singleton<AdManager>.Instance.hideNative();
-		SendEvent("E_Resume");
+		SendEvent(Consts.E_Resume);
 	}
 
 	public void OnClickEnd() {
 		Singleton<Sound>.Instance.PlayEffect("Button");
-		SendEvent("E_GameOver");
+		SendEvent(Consts.E_GameOver);
 	}
 
 	public void OnClickPause() {
 		Singleton<Sound>.Instance.PlayEffect("Button");
 		// The state is set to Wait before E_Pause goes out, for the same reason.
 		Singleton<Game>.Instance.ChangeState(GameState.Wait);
-		SendEvent("E_Pause");
+		SendEvent(Consts.E_Pause);
 	}
 
 	public void OnClickAddScore() {
@@ -56,69 +56,69 @@ public class Notification : View {
 		SpawnItemArgs data = new SpawnItemArgs{
 			BlockID = rand
 		}; 
-		Singleton<Utilities>.Instance.AddGameObject("E_SpawnAddBlock", data);
+		Singleton<Utilities>.Instance.AddGameObject(Consts.E_SpawnBlock, data);
 	}
 
 	public void OnClickRestart() {
 		Singleton<Sound>.Instance.PlayEffect("Button");
 		Singleton<AdManager>.Instance.hideIcon();
-		SendEvent("E_Restart");
+		SendEvent(Consts.E_Restart);
 	}
 
 	public void OnClickShare() {
 		Singleton<Sound>.Instance.PlayEffect("Button");
-		SendEvent("EB_Share");
+		SendEvent(Consts.EB_Share);
 	}
 
 	public void OnClickRank() {
 		Singleton<Sound>.Instance.PlayEffect("Button");
-		SendEvent("EB_Rank");
+		SendEvent(Consts.EB_Rank);
 	}
 
 	public void OnClickRate() {
 		Singleton<Sound>.Instance.PlayEffect("Button");
-		SendEvent("EB_Rate");
+		SendEvent(Consts.EB_Rate);
 	}
 
 	public void OnClickRole() {
 		Singleton<Sound>.Instance.PlayEffect("Button");
-		SendEvent("E_Role");
+		SendEvent(Consts.E_Role);
 	}
 
 	public void OnClickNoAd() {
 		Singleton<Sound>.Instance.PlayEffect("Button");
-		SendEvent("EB_NoAd");
+		SendEvent(Consts.EB_NoAd);
 	}
 
 	public void OnClickShop() {
 		Singleton<Sound>.Instance.PlayEffect("Button");
-		SendEvent("E_Shop");
+		SendEvent(Consts.E_Shop);
 	}
 
 	public void OnClickVideo() {
 		Singleton<Sound>.Instance.PlayEffect("Button");
 		Singleton<AdManager>.Instance.showVideo();
-		SendEvent("EB_Video");
+		SendEvent(Consts.EB_Video);
 	}
 
 	public void OnClickGift() {
 		Singleton<Sound>.Instance.PlayEffect("Button");
-		SendEvent("EB_Gift");
+		SendEvent(Consts.EB_Gift);
 	}
 
 	public void OnClickShopBack() {
 		Singleton<Sound>.Instance.PlayEffect("Button");
-		SendEvent("EB_ShopClose");
+		SendEvent(Consts.EB_ShopClose);
 	}
 
 	public void OnClickRestore() {
 		Singleton<Sound>.Instance.PlayEffect("Button");
-		SendEvent("EB_Restore");
+		SendEvent(Consts.EB_Restore);
 	}
 
 	public void OnClickRoleBack() {
 		Singleton<Sound>.Instance.PlayEffect("Button");
-		SendEvent("EB_RoleClose");
+		SendEvent(Consts.EB_RoleClose);
 	}
 
 	public void OnClickUnlock() {	
@@ -131,11 +131,11 @@ public class Notification : View {
 		UnlockArgs args = new UnlockArgs{
 			id = id, isRandom = isRandom
 		};
-		SendEvent("E_Unlock", args);
+		SendEvent(Consts.E_Unlock, args);
 	}
 
 	public void OnClickUnlockGet() {
-		SendEvent("EV_UnlockGet");
+		SendEvent(Consts.EV_UnlockGet);
 	}
 	#endregion
 }

@@ -32,7 +32,7 @@ class Road : Item {
 			SpawnItemArgs data = new SpawnItemArgs{
 				RoadID = rand
 			};
-			Singleton<Utilities>.Instance.AddGameObject("E_SpawnAddRoad", data);
+			Singleton<Utilities>.Instance.AddGameObject(Consts.E_SpawnRoad, data);
 		}
 	}
 

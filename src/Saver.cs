@@ -18,30 +18,30 @@ public static class Saver
 	}
 
 	public static int GetHiScore() {
-		return PlayerPrefs.GetInt("S_HiScore", 0);
+		return PlayerPrefs.GetInt(Consts.S_HiScore, 0);
 	}
 
 	public static void SetHiScore(int num) {
-		PlayerPrefs.SetInt("S_HiScore", num);
+		PlayerPrefs.SetInt(Consts.S_HiScore, num);
 	}
 
 	public static int GetCoin() {
-		return PlayerPrefs.GetInt("S_Coins", 0);
+		return PlayerPrefs.GetInt(Consts.S_Coins, 0);
 	}
 
 	public static void SetCoin(int num) {
-		PlayerPrefs.SetInt("S_Coins", num);
+		PlayerPrefs.SetInt(Consts.S_Coins, num);
 	}
 
 	/// <summary>
 	/// Defaults to role 1, which GetRoleOwn always treats as owned.
 	/// </summary>
 	public static int GetRole() {
-		return PlayerPrefs.GetInt("S_Role", 1);
+		return PlayerPrefs.GetInt(Consts.S_Role, 1);
 	}
 
 	public static void SetRole(int num) {
-		PlayerPrefs.SetInt("S_Role", num);
+		PlayerPrefs.SetInt(Consts.S_Role, num);
 	}
 
 	/// <summary>
@@ -63,14 +63,14 @@ public static class Saver
 	}
 
 	public static bool GetOwnAllRoles() {
-		if (PlayerPrefs.GetInt("S_OwnAllRoles", 0) == 0) {
+		if (PlayerPrefs.GetInt(Consts.S_OwnAllRoles, 0) == 0) {
 			return false;
 		}
 		return true;
 	}
 
 	public static void SetOwnAllRole() {
-		PlayerPrefs.SetInt("S_OwnAllRoles", 1);
+		PlayerPrefs.SetInt(Consts.S_OwnAllRoles, 1);
 	}
 
 	/// <summary>

@@ -7,7 +7,7 @@ public class Spawner : View
     public Transform m_itemMgr;
     public override string Name
     {
-        get { return "V_Spawner"; }
+        get { return Consts.V_Spawner; }
     }
     public void SpawnBlock(int id)
     {
@@ -28,13 +28,13 @@ public class Spawner : View
 
     public override void RegisterEvents()
     {
-        AttentionEvents.Add("E_SpawnAddBlock");
+        AttentionEvents.Add(Consts.E_SpawnBlock);
     }
     public override void HandleEvent(string eventName, object data)
     {
         switch(eventName)
         {
-            case "E_SpawnAddBlock":
+            case Consts.E_SpawnBlock:
                 {
                     SpawnItemArgs args = (SpawnItemArgs)data;
                     SpawnBlock(args.BlockID);

@@ -28,7 +28,7 @@ public class UIEnd : View
 
     public override string Name
     {
-        get { return "V_UIEnd"; }
+        get { return Consts.V_UIEnd; }
     }
     private void Reset()
     {
@@ -89,19 +89,19 @@ public class UIEnd : View
     }
     public void UnRegisterEvents()
     {
-        AttentionEvents.Remove("EV_UpdateCoin");
-        AttentionEvents.Remove("E_End");
+        AttentionEvents.Remove(Consts.EV_UpdateCoin);
+        AttentionEvents.Remove(Consts.E_End);
     }
     public override void RegisterEvents()
     {
-        AttentionEvents.Add("EV_UpdateCoin");
-        AttentionEvents.Add("E_End");
+        AttentionEvents.Add(Consts.EV_UpdateCoin);
+        AttentionEvents.Add(Consts.E_End);
     }
     public override void HandleEvent(string eventName, object data)
     {
         switch(eventName)
         {
-            case "E_End":
+            case Consts.E_End:
                 {
                     ScoreArgs args = (ScoreArgs)data;
 
@@ -112,7 +112,7 @@ public class UIEnd : View
                     Show();
                     break;
                 }
-            case "EV_UpdateCoin":
+            case Consts.EV_UpdateCoin:
                 {
                     ScoreArgs args = (ScoreArgs)data;
                     UpdateCoin(args.TotalCoins);
@@ -129,7 +129,7 @@ public class UIEnd : View
             if (Input.GetKeyDown(KeyCode.Escape))
             {
                 Singleton<AdManager>.Instance.hideIcon();
-                SendEvent("E_Restart", null);
+                SendEvent(Consts.E_Restart, null);
             }
         }
         

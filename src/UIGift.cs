@@ -21,7 +21,7 @@ public class UIGift : View
 
     public override string Name
     {
-        get { return "V_UIGift"; }
+        get { return Consts.V_UIGift; }
     }
     public int RemainSec
     {
@@ -130,7 +130,7 @@ public class UIGift : View
             texGift.gameObject.SetActive(true);
         }
         // Handles E_End only once; later end screens do not reset this view.
-        UnRegisterEvents("E_End");
+        UnRegisterEvents(Consts.E_End);
     }
     private void ShowGift()
     {
@@ -142,7 +142,7 @@ public class UIGift : View
     private void GetGfit()
     {
         // Stops listening for the claim event, so the gift cannot be claimed twice in one session.
-        UnRegisterEvents("EB_Gift");
+        UnRegisterEvents(Consts.EB_Gift);
 
         CancelInvoke("GiftCountDown");
 
@@ -153,7 +153,7 @@ public class UIGift : View
         {
             CoinChanged = amount
         };
-        SendEvent("E_UpdateCoin", args);
+        SendEvent(Consts.E_UpdateCoin, args);
 
 
         // Coins are written straight to Saver; GameModel.Coin is not changed here.
@@ -191,19 +191,19 @@ public class UIGift : View
     }
     public override void RegisterEvents()
     {
-        AttentionEvents.Add("E_End");
-        AttentionEvents.Add("EB_Gift");
+        AttentionEvents.Add(Consts.E_End);
+        AttentionEvents.Add(Consts.EB_Gift);
     }
     public override void HandleEvent(string eventName, object data)
     {
         switch(eventName)
         {
-            case "E_End":
+            case Consts.E_End:
                 {
                     Reset();
                     break;
                 }
-            case "EB_Gift":
+            case Consts.EB_Gift:
                 {
                     GetGfit();
                     break;

@@ -10,7 +10,7 @@ public class UIPause : View
     public RectTransform play;
     public override string Name
     {
-        get { return "V_UIPause"; }
+        get { return Consts.V_UIPause; }
     }
     public void Show()
     {
@@ -33,20 +33,20 @@ public class UIPause : View
     }
     public override void RegisterEvents()
     {
-        AttentionEvents.Add("E_Pause");
-        AttentionEvents.Add("E_Resume");
+        AttentionEvents.Add(Consts.E_Pause);
+        AttentionEvents.Add(Consts.E_Resume);
     }
     public override void HandleEvent(string eventName, object data)
     {
         switch(eventName)
         {
-            case "E_Resume":
+            case Consts.E_Resume:
                 {
                     Sound.Instance.PlayEffectAlways("CarEngine");
                     Hide();
                     break;
                 }
-            case "E_Pause":
+            case Consts.E_Pause:
                 {
                     Sound.Instance.PlayEffectStop();
 
@@ -69,7 +69,7 @@ public class UIPause : View
                 // is hidden before E_Resume hides the overlay.
                 Game.Instance.ChangeState(GameState.Run);
                 Singleton<AdManager>.Instance.hideNative();
-                SendEvent("E_Resume", null);
+                SendEvent(Consts.E_Resume, null);
             }
         }
     }

@@ -61,7 +61,7 @@ public class UIRole : View {
 
     public override string Name {
         get {
-            return "V_UIRole";
+            return Consts.V_UIRole;
         }
     }
 
@@ -375,43 +375,43 @@ public class UIRole : View {
 
 
     public void UnRegisterEvents() {
-        AttentionEvents.Remove("E_Role");
-        AttentionEvents.Remove("EB_RoleClose");
+        AttentionEvents.Remove(Consts.E_Role);
+        AttentionEvents.Remove(Consts.EB_RoleClose);
 
-        AttentionEvents.Remove("EV_UpdataRole");
+        AttentionEvents.Remove(Consts.EV_UpdataRole);
 
-        AttentionEvents.Remove("EV_UpdateCoin");
-        AttentionEvents.Remove("EV_NoMoney");
+        AttentionEvents.Remove(Consts.EV_UpdateCoin);
+        AttentionEvents.Remove(Consts.EV_NoMoney);
     }
 
     public override void RegisterEvents() {
-        AttentionEvents.Add("E_Role");
-        AttentionEvents.Add("EB_RoleClose");
+        AttentionEvents.Add(Consts.E_Role);
+        AttentionEvents.Add(Consts.EB_RoleClose);
 
-        AttentionEvents.Add("EV_UpdataRole");
+        AttentionEvents.Add(Consts.EV_UpdataRole);
 
-        AttentionEvents.Add("EV_UpdateCoin");
-        AttentionEvents.Add("EV_NoMoney");
+        AttentionEvents.Add(Consts.EV_UpdateCoin);
+        AttentionEvents.Add(Consts.EV_NoMoney);
     }
 
     public override void HandleEvent(string eventName, object data) {
         switch (eventName) {
-            case "E_Role":
+            case Consts.E_Role:
                 Reset();
                 Show();
                 break;
-            case "EB_RoleClose":
+            case Consts.EB_RoleClose:
                 Hide();
                 break;
-            case "EV_UpdataRole":
+            case Consts.EV_UpdataRole:
                 ScoreArgs args = (ScoreArgs)data;
                 UpdateRole(args.TotalCoins);
                 break;
-            case "EV_UpdateCoin":
+            case Consts.EV_UpdateCoin:
                 ScoreArgs coinArgs = (ScoreArgs)data;
                 texCoin.text = coinArgs.TotalCoins.ToString();
                 break;
-            case "EV_NoMoney":
+            case Consts.EV_NoMoney:
                 // Two yoyo loops grow the coin icon and return it to its size, as a short pulse.
                 transCoin.DOScale(new Vector2(1.15f, 1.15f), 0.12f).SetLoops(2, LoopType.Yoyo);
                 break;

@@ -28,7 +28,7 @@ public class UIRun : View {
     #region Property
     public override string Name {
         get {
-            return "V_UIRun";
+            return Consts.V_UIRun;
         }
     }
 
@@ -63,10 +63,10 @@ public class UIRun : View {
         imgBtnPause.DOFade(0, _FadeOutTime).OnComplete(EndHide);
 
         // E_Bonus is left registered, so bonuses still show after game over.
-        UnRegisterEvents("E_GameStart");
-        UnRegisterEvents("EV_UpdateScore");
-        UnRegisterEvents("EV_UpdateCoin");
-        UnRegisterEvents("E_GameOver");
+        UnRegisterEvents(Consts.E_GameStart);
+        UnRegisterEvents(Consts.EV_UpdateScore);
+        UnRegisterEvents(Consts.EV_UpdateCoin);
+        UnRegisterEvents(Consts.E_GameOver);
 
     }
 
@@ -104,35 +104,35 @@ public class UIRun : View {
 
     public override void RegisterEvents() {
 
-        AttentionEvents.Add("E_GameStart");
-        AttentionEvents.Add("EV_UpdateScore");
-        AttentionEvents.Add("EV_UpdateCoin");
-        AttentionEvents.Add("E_GameOver");
-        AttentionEvents.Add("E_Bonus");
+        AttentionEvents.Add(Consts.E_GameStart);
+        AttentionEvents.Add(Consts.EV_UpdateScore);
+        AttentionEvents.Add(Consts.EV_UpdateCoin);
+        AttentionEvents.Add(Consts.E_GameOver);
+        AttentionEvents.Add(Consts.E_Bonus);
     }
 
 
     public override void HandleEvent(string eventName, object data) {
         switch (eventName) {
-            case "EV_UpdateScore":
+            case Consts.EV_UpdateScore:
                 ScoreArgs args = (ScoreArgs)data;
                 texScore.text = args.Score.ToString();
                 texScoreShadow.text = args.Score.ToString();
                 break;
-            case "EV_UpdateCoin":
+            case Consts.EV_UpdateCoin:
                 ScoreArgs coinArgs = (ScoreArgs)data;
                 texCoin.text = coinArgs.TotalCoins.ToString();
                 if (IsGetCoinScaleUp) {
                     ScaleUpCoin();
                 }
                 break;
-            case "E_GameStart":
+            case Consts.E_GameStart:
                 Show();
                 break;
-            case "E_GameOver":
+            case Consts.E_GameOver:
                 Hide();
                 break;
-            case "E_Bonus":
+            case Consts.E_Bonus:
                 ShowBonus();
                 break;
         }
@@ -144,7 +144,7 @@ public class UIRun : View {
         if (Application.platform == RuntimePlatform.Android) {
             if (Input.GetKeyDown(KeyCode.Escape)) {
                 Singleton<Game>.Instance.ChangeState(GameState.Wait);
-                SendEvent("E_Pause", null);
+                SendEvent(Consts.E_Pause, null);
             } 
         }
     }

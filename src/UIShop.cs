@@ -76,17 +76,17 @@ public class UIShop : View {
     }
 
     public override void RegisterEvents() {
-        AttentionEvents.Add("E_Shop");
-        AttentionEvents.Add("EB_ShopClose");
+        AttentionEvents.Add(Consts.E_Shop);
+        AttentionEvents.Add(Consts.EB_ShopClose);
     }
 
     public override void HandleEvent(string eventName, object data) {
         switch(eventName) {
-            case "E_Shop" :
+            case Consts.E_Shop :
                 Reset();
                 Show();
                 break;
-            case "EB_ShopClose" :
+            case Consts.EB_ShopClose :
                 Hide();
                 break;
         }

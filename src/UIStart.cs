@@ -18,7 +18,7 @@ public class UIStart : View {
 
     public override string Name {
         get {
-            return "V_UIStart";
+            return Consts.V_UIStart;
         }
     }
 
@@ -31,7 +31,7 @@ public class UIStart : View {
         imgLogo.DOFade(0, FadeInTime).From();
         imgBtnStart.DOFade(0, FadeInTime).From();
         //取消监听
-        UnRegisterEvents("E_EnterScene");
+        UnRegisterEvents(Consts.E_EnterScene);
     }
 
     public void Hide() {
@@ -39,7 +39,7 @@ public class UIStart : View {
         imgLogo.DOFade(0, FadeOutTime);
         imgBtnStart.DOFade(0, FadeOutTime).OnComplete(EndHide);
         //取消监听
-        UnRegisterEvents("E_GameStart");
+        UnRegisterEvents(Consts.E_GameStart);
     }
 
     void EndHide() {
@@ -55,8 +55,8 @@ public class UIStart : View {
     #region unity event
     public override void RegisterEvents() {
 
-        AttentionEvents.Add("E_GameStart");
-        AttentionEvents.Add("E_EnterScene");
+        AttentionEvents.Add(Consts.E_GameStart);
+        AttentionEvents.Add(Consts.E_EnterScene);
     }
 
     public void Update() {
@@ -70,10 +70,10 @@ public class UIStart : View {
 
     public override void HandleEvent(string eventName, object data) {
         switch(eventName) {
-            case "E_EnterScene":
+            case Consts.E_EnterScene:
                 Show();
                 break;
-            case "E_GameStart":
+            case Consts.E_GameStart:
                 Hide();
                 break;
         }

@@ -17,7 +17,7 @@ public class UIUnlock : View {
 
     public override string Name {
         get {
-            return "V_UIUnlock";
+            return Consts.V_UIUnlock;
         }
     }
 
@@ -46,18 +46,18 @@ public class UIUnlock : View {
     }
 
     public override void RegisterEvents() {
-        AttentionEvents.Add("EV_Unlock");
-        AttentionEvents.Add("EV_UnlockGet");
+        AttentionEvents.Add(Consts.EV_Unlock);
+        AttentionEvents.Add(Consts.EV_UnlockGet);
     }
 
     public override void HandleEvent(string eventName, object data) {
         switch (eventName) {
-            case "EV_Unlock":
+            case Consts.EV_Unlock:
                 Show();
                 UnlockArgs args = (UnlockArgs)data;
                 m_unlockIndex = args.id;
                 break;
-            case "EV_UnlockGet":
+            case Consts.EV_UnlockGet:
                 Unlock();
                 break;
         }

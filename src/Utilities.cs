@@ -18,7 +18,7 @@ public class Utilities : ApplicationBase<Utilities> {
             ScoreChange = num
         };
 
-        SendEvent("E_UpdateScore", data);
+        SendEvent(Consts.E_UpdateScore, data);
     }
 
 	/// <summary>
@@ -28,11 +28,11 @@ public class Utilities : ApplicationBase<Utilities> {
 		ScoreArgs data = new ScoreArgs{
 			CoinChanged = num
 		};
-		SendEvent("E_UpdateCoin", data);
+		SendEvent(Consts.E_UpdateCoin, data);
 	}
 
 	public void OnGameOver() {
-		SendEvent("E_GameOver");
+		SendEvent(Consts.E_GameOver);
 	}
 	#endregion
 
@@ -44,7 +44,7 @@ public class Utilities : ApplicationBase<Utilities> {
 	/// E_Bonus goes out before the 200-point score update.
 	/// </summary>
 	public void Bonus() {
-		SendEvent("E_Bonus");
+		SendEvent(Consts.E_Bonus);
 		UpdateScore(200);
 	}
 }

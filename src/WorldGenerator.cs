@@ -13,7 +13,7 @@ public class WorldGenerator : View {
 
     public override string Name {
         get{
-            return "V_WorldGenerator";
+            return Consts.V_WorldGenerator;
         }
     }
 
@@ -102,28 +102,28 @@ public class WorldGenerator : View {
 
     public override void RegisterEvents(){
         //生成新路 
-        AttentionEvents.Add("E_SpawnAddRoad");
-        AttentionEvents.Add("E_EnterScene");
-        AttentionEvents.Add("E_GameStart");
-        AttentionEvents.Add("E_Pause");
-        AttentionEvents.Add("E_Resume");
-        AttentionEvents.Add("E_SpawnAddBuilding");
+        AttentionEvents.Add(Consts.E_SpawnRoad);
+        AttentionEvents.Add(Consts.E_EnterScene);
+        AttentionEvents.Add(Consts.E_GameStart);
+        AttentionEvents.Add(Consts.E_Pause);
+        AttentionEvents.Add(Consts.E_Resume);
+        AttentionEvents.Add(Consts.E_SpawnBuilding);
     }
 
     public override void HandleEvent(string eventName, object data){
         switch(eventName){
-            case "E_SpawnAddRoad":
+            case Consts.E_SpawnRoad:
                 // This cast throws unless data is a SpawnItemArgs.
                 SpawnItemArgs args = (SpawnItemArgs)data;
                 int roadId = args.RoadID;
                 SpawnRoad(roadId);
                 break;
-            case "E_SpawnAddBuilding":
+            case Consts.E_SpawnBuilding:
                 SpawnItemArgs args1 = (SpawnItemArgs)data;
                 bool towards = args1.Towards;
                 SpawnBuilding(towards);
                 break;
-            case "E_EnterScene":
+            case Consts.E_EnterScene:
                 var arg = data as SceneArgs;
                 var lev = arg.SceneIndex;
                 //开始游戏
@@ -131,14 +131,14 @@ public class WorldGenerator : View {
                     Init();
                 }
                 break;
-            case "E_GameStart":
+            case Consts.E_GameStart:
                 GameStart();
                 break;
-            case "E_Pause":
+            case Consts.E_Pause:
                 GamePause();
                 break;
             // Resume reuses GameStart, so resuming and starting do the same thing here.
-            case "E_Resume":
+            case Consts.E_Resume:
                 GameStart();
                 break;
         }
