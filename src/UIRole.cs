@@ -175,7 +175,7 @@ public class UIRole : View {
 
             m_listBtn.Add (inst.GetComponent<Button> ());
             // The first button sits at -5*gap (-600 with gap 120), which puts button 5 at x=0.
-            offsetX = -gap * 5;
+            offsetX = -gap * m_centerIndex;
             inst.GetComponent<RectTransform>().anchoredPosition = new Vector2(i * gap + offsetX, 0);
             inst.GetComponent<RectTransform>().localScale = new Vector2 (scale, scale);
             SetImage(inst.GetComponent<Image>());
@@ -187,7 +187,7 @@ public class UIRole : View {
         // Reset to the saved role so that SetName, CheckIsOwn and later SetImage offsets refer to
         // the centre button.
         CurRoleIndex = InitRoleIndex;
-        m_listBtn[m_centerIndex].transform .DOScale(new Vector2(scale + 0.3f, scale + 0.3f), scaleTime).SetEase(scaleEase);
+        m_listBtn[m_centerIndex].transform .DOScale(new Vector2(scale + scaleUp, scale + scaleUp), scaleTime).SetEase(scaleEase);
         SetName();
         CheckIsOwn();
         // Spacing taken from the placed buttons. It equals gap and is used by Update to find the
@@ -226,7 +226,7 @@ public class UIRole : View {
             SetImage (m_listBtn[m_listBtn.Count - 1].GetComponent<Image>(), m_centerIndex);
 
         }
-        m_listBtn[m_centerIndex].transform.DOScale(new Vector2(scale + 0.3f, scale + 0.3f), scaleTime).SetEase(scaleEase);
+        m_listBtn[m_centerIndex].transform.DOScale(new Vector2(scale + scaleUp, scale + scaleUp), scaleTime).SetEase(scaleEase);
         SetName();
         CheckIsOwn();
     }
@@ -247,8 +247,7 @@ public class UIRole : View {
 
         if (isOwn) {
             Debug.Log (name);
-            string sprtieName = Singleton<Game>.Instance.StaticData.PlayerInfo[GetNewImgIndex(offset)].name;
-            img.sprite = Singleton<Game>.Instance.Atlas.UIRolesSprites[sprtieName];
+            img.sprite = Singleton<Game>.Instance.Atlas.UIRolesSprites[name];
         } else {
             string lockName = Singleton<Game>.Instance.StaticData.GetPlayerLock().name;
             img.sprite = Singleton<Game>.Instance.Atlas.UIRolesSprites[lockName];
