@@ -28,9 +28,9 @@ class Road : Item {
 		if (other.gameObject.name == "DeadEnd") {
 			GoDead(this);
 
-			int rand = 1;
+			int roadType = 1;
 			SpawnItemArgs data = new SpawnItemArgs{
-				RoadID = rand
+				RoadID = roadType
 			};
 			Singleton<Utilities>.Instance.AddGameObject(Consts.E_SpawnRoad, data);
 		}

@@ -62,11 +62,7 @@ public class WorldGenerator : View {
         building.transform.position = Vector3.zero;
         building.transform.SetParent(transform);
         Building b = building.GetComponent<Building>();
-        if(right){
-            b.Init(right, gap);
-        }else{
-            b.Init(right, gap);
-        }
+        b.Init(right, gap);
         Debug.Log("Create Building");
     }
         
@@ -115,13 +111,11 @@ public class WorldGenerator : View {
             case Consts.E_SpawnRoad:
                 // This cast throws unless data is a SpawnItemArgs.
                 SpawnItemArgs args = (SpawnItemArgs)data;
-                int roadId = args.RoadID;
-                SpawnRoad(roadId);
+                SpawnRoad(args.RoadID);
                 break;
             case Consts.E_SpawnBuilding:
-                SpawnItemArgs args1 = (SpawnItemArgs)data;
-                bool towards = args1.Towards;
-                SpawnBuilding(towards);
+                SpawnItemArgs buildingArgs = (SpawnItemArgs)data;
+                SpawnBuilding(buildingArgs.Towards);
                 break;
             case Consts.E_EnterScene:
                 var arg = data as SceneArgs;
