@@ -15,7 +15,6 @@ public class Atlas : Singleton<Atlas> {
 		for (int i = 0; i < temp.Length; i++) {		
 			m_roles.Add(temp[i].name, temp[i]);
 		}
-		temp = null;
 	}
 
 	public Dictionary<string, Sprite> UIRolesSprites {

@@ -43,8 +43,7 @@ public class Car : Item {
 		}
 		// Inside FixedUpdate, Time.deltaTime returns the fixed step.
 		float x = transform.position.x + speed * Time.deltaTime;
-		Vector3 v3 = new Vector3(x, transform.position.y, transform.position.z);
-		transform.position = v3;
+		transform.position = new Vector3(x, transform.position.y, transform.position.z);
 	}
 
 	private void Reset() {

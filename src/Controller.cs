@@ -16,13 +16,13 @@ public abstract class Controller {
 	protected T GetModel<T> ()
 		where T : Model
 	{
-		return (T)MVC.GetModel<T> ();
+		return MVC.GetModel<T> ();
 	}
 
 	protected T GetView<T> ()
 		where T : View
 	{
-		return (T)MVC.GetView<T> ();
+		return MVC.GetView<T> ();
 	}
 
 	protected void RegisterModel (Model model)

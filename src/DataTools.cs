@@ -93,19 +93,19 @@ public class DataTools
 	/// index is the text of the first column, not a position. An absent key throws.
 	/// </summary>
 	public static int GetPlayerID(int index) {
-		return int.Parse(dataPlayerInfo [index.ToString ()] ["ID"].ToString ());
+		return int.Parse(dataPlayerInfo [index.ToString ()] ["ID"]);
 	}
 
 	public static string GetPlayerName(int index) {
-		return dataPlayerInfo [index.ToString ()] ["Name"].ToString ();
+		return dataPlayerInfo [index.ToString ()] ["Name"];
 	}
 
 	public static string GetBuildingName(int index) {
-		return dataBuildingInfo [index.ToString ()] ["Name"].ToString ();
+		return dataBuildingInfo [index.ToString ()] ["Name"];
 	}
 
 	public static float GetBuildingWidth(int index) {
 		// Parses using the current culture.
-		return float.Parse(dataBuildingInfo [index.ToString ()] ["Width"].ToString ());
+		return float.Parse(dataBuildingInfo [index.ToString ()] ["Width"]);
 	}
 }

@@ -33,8 +33,7 @@ public static class MVC
 	{
 		foreach (Model model in Models.Values) {
 			if (model is T) {
-				var t = (T)model;
-				return t;
+				return (T)model;
 			}
 		}
 

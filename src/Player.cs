@@ -100,8 +100,7 @@ class Player : ApplicationBase<Player> {
 		if (z <= -2f) {
 			z = -2f;
 		}
-		Vector3 v3 = new Vector3(x, transform.position.y, z);
-		transform.position = v3;
+		transform.position = new Vector3(x, transform.position.y, z);
 
 		// The camera follows 5 units behind, on x only.
 		camera.transform.position = new Vector3(transform.position.x - 5, camera.position.y, camera.position.z); 

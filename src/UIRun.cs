@@ -41,26 +41,22 @@ public class UIRun : View {
 
     public void Show() {
 
-        float _FadeInTime = FadeInTime;
-
         //首先激活
         this.gameObject.SetActive(true);
 
 
-        texScore.DOFade(0, _FadeInTime).From();
-        texCoin.DOFade(0, _FadeInTime).From();
-        imgBtnCoin.DOFade(0, _FadeInTime).From();
-        imgBtnPause.DOFade(0, _FadeInTime).From();
+        texScore.DOFade(0, FadeInTime).From();
+        texCoin.DOFade(0, FadeInTime).From();
+        imgBtnCoin.DOFade(0, FadeInTime).From();
+        imgBtnPause.DOFade(0, FadeInTime).From();
     }
 
     public void Hide() {
-        float _FadeOutTime = FadeOutTime;
-
         //设置透明度为0，再关闭
-        texScore.DOFade(0, _FadeOutTime);
-        texCoin.DOFade(0, _FadeOutTime);
-        imgBtnCoin.DOFade(0, _FadeOutTime);
-        imgBtnPause.DOFade(0, _FadeOutTime).OnComplete(EndHide);
+        texScore.DOFade(0, FadeOutTime);
+        texCoin.DOFade(0, FadeOutTime);
+        imgBtnCoin.DOFade(0, FadeOutTime);
+        imgBtnPause.DOFade(0, FadeOutTime).OnComplete(EndHide);
 
         // E_Bonus is left registered, so bonuses still show after game over.
         UnRegisterEvents(Consts.E_GameStart);

@@ -9,8 +9,7 @@ public class UnlockRoleCommand : Controller {
         if(!m.HaveEnoughCoin) return;
         //解锁执行
         if(args.isRandom){
-            int id = GetRandomRoleIndex();
-            m.NewRole = id;
+            m.NewRole = GetRandomRoleIndex();
 
         }else{
             m.NewRole = args.id;
@@ -24,9 +23,7 @@ public class UnlockRoleCommand : Controller {
         int id = Random.Range(1, Singleton<Game>.Instance.StaticData.PlayerInfo.Count + 1);
         //自己是否拥有
         PlayerInfo p = Singleton<Game>.Instance.StaticData.PlayerInfo[id];
-        int playerId = p.id;
-        string playerName = p.name;
-        if(Saver.GetRoleOwn(playerId, playerName)){
+        if(Saver.GetRoleOwn(p.id, p.name)){
             return GetRandomRoleIndex();
         }
         return id;

@@ -30,7 +30,7 @@ public abstract class View : MonoBehaviour {
 
 	protected T GetModel<T> () where T : Model
 	{
-		return (T)MVC.GetModel<T> ();
+		return MVC.GetModel<T> ();
 	}
 
 	protected void SendEvent (string eventName, object data = null)
