@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 9 to 13 (role strip, unlock, shop, gift, test buttons) and the rules they rest on.
+// The role strip, unlock, shop, gift and test buttons, and the rules they rest on.
 public class MenuTests {
 	static Transform Ui(string name) {
 		return GameObject.FindGameObjectWithTag("UI").transform.FindChild(name);
